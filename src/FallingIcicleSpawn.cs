@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class FallingIcicleSpawn : OneShotSpawn {
+
+	public float attackDistance = 5f;
+
+	// Use this for initialization
+	protected override void OnSpawn () {
+
+		if (currentObject) {
+			FallingIcicleAI iciceScript = (FallingIcicleAI) currentObject.GetComponent(typeof(FallingIcicleAI));
+
+			// Each spawned icicle gets this spawner's trigger distance instead of its own default.
+			iciceScript.attackDistance = attackDistance;
+		}
+	}
+}

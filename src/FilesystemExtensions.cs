@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FileSystemExtensions {
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Same order as the ring colours in Theme.
+/// </summary>
+public enum RingType
+{
+    Green,
+    Blue,
+    Gold,
+    Purple
+}
