@@ -205,8 +205,8 @@ public class AchievementWatcher : MonoBehaviour
 
             foreach (int achievementIndex in ringsCollectedAchievements)
             {
-                // Non-short-circuit | joins the type matches; && binds tighter than |, so the
-                // not-owned and count tests apply only to the Purple term.
+                // Non-short-circuit | joins the type matches; | binds tighter than &&, so the
+                // not-owned and count tests apply to every colour.
                 if ((((int)ringType == 0) && (game.achievements[achievementIndex].type == AchievementType.CollectGreenRings)) |
                     ((ringType == RingType.Blue) && (game.achievements[achievementIndex].type == AchievementType.CollectBlueRings)) |
                     ((ringType == RingType.Gold) && (game.achievements[achievementIndex].type == AchievementType.CollectGoldRings)) |

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Kongregate;
+using static Kongregate;
 
 
 public class LevelObjectives : MonoBehaviour {
@@ -150,6 +150,7 @@ public class LevelObjectives : MonoBehaviour {
 					// type starting at 6 plus the rank value.
 					Message message = new Message(6 + (int)otherRank, "You earned the " + otherRank + " cup for this level!");
 					messages.Add(message);
+					watcher.CupAwarded(otherRank);
 				}
 				// Checked after the loop because the loop reads the old stored cup as its start;
 				// updating first would skip the newly earned cups.

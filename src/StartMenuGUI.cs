@@ -56,6 +56,10 @@ public class StartMenuGUI : MonoBehaviour
         if (MutableButton(new Rect(-100, 265, 200, 60), "Quit", "smallButton")) {
             Application.Quit();
         }
+
+        if (MutableButton(new Rect(-565, 280, 200, 60), "Clear Data", "smallButton")) {
+            confirmingClearData = true;
+        }
         
         GUI.Label(new Rect(200, 385, 365, 40), Version.versionString, "scoreRight");
         GUI.Label(new Rect(200, 425, 365, 40), Version.versionName, "scoreRight");

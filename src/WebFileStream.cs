@@ -57,6 +57,7 @@ public class WebFileStream : Stream
                 _canRead = false;
                 
                 _backingStream = new MemoryStream();
+                _isDirty = true;
                 Flush();
                 break;
             case FileMode.Append:

@@ -40,10 +40,7 @@ public class Wind : MonoBehaviour {
 		}
 	}
 
-	/// <summary>
-	/// Unity does not call a method named OnUpdate on its own.
-	/// </summary>
-	void OnUpdate() {
+	void Update() {
 		if(audioSource != null) {
 			// Pitch varies in the range 0.5 to 1.5.
 			audioSource.pitch = 0.5f + Random.value;
