@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (not the engine itself): physics bodies, colliders, renderers, audio,
 // animation and particles. Physics is a simple step (gravity, forces, velocity); contacts are not
 // detected but sent by the host. Audio, animation and particles keep state only.
+
 namespace UnityEngine
 {
     public enum ForceMode { Force, VelocityChange }
