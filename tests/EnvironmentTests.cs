@@ -3,18 +3,13 @@ using Xunit;
 
 public class EnvironmentTests : HostTest
 {
-    static T Make<T>(string name) where T : Component
-    {
-        return Scenes.Make<T>(name);
-    }
-
     [Fact]
     public void WindPushesBodiesAndVariesItsSoundsPitch()
     {
         Load("Level1");
-        Wind wind = Make<Wind>("Wind");
+        Wind wind = Scenes.Make<Wind>("Wind");
         wind.force = new Vector3(0f, 0f, 600f);
-        AudioSource sound = Make<AudioSource>("Gust");
+        AudioSource sound = Scenes.Make<AudioSource>("Gust");
         sound.transform.parent = wind.transform;
         Collider body = Body("Crate", 0, "Untagged", Vector3.zero);
         body.rigidbody.useGravity = false;
@@ -36,26 +31,26 @@ public class EnvironmentTests : HostTest
         Collider part = Body("Part", 0, "Untagged", Vector3.zero);
         GameObject whole = new GameObject("Whole");
         part.transform.parent = whole.transform;
-        Make<Sweeper>("Sweeper").gameObject.SendMessage("OnTriggerEnter", part);
+        Scenes.Make<Sweeper>("Sweeper").gameObject.SendMessage("OnTriggerEnter", part);
 
-        Activator activator = Make<Activator>("Activator");
+        Activator activator = Scenes.Make<Activator>("Activator");
         activator.activatedObject = new GameObject("Secret");
         activator.activatedObject.SetActiveRecursively(false);
         activator.gameObject.SendMessage("OnTriggerEnter", player);
         Assert.NotNull(GameObject.Find("Secret"));
 
-        LightingSwitcher lighting = Make<LightingSwitcher>("Lighting");
-        lighting.enclosure = Make<Renderer>("Enclosure");
+        LightingSwitcher lighting = Scenes.Make<LightingSwitcher>("Lighting");
+        lighting.enclosure = Scenes.Make<Renderer>("Enclosure");
         lighting.enclosureInsideMaterial = new Material();
         lighting.enclosureOutsideMaterial = new Material();
         lighting.gameObject.SendMessage("OnTriggerEnter", player);
         Assert.Equal(16, player.gameObject.layer);
         Assert.Same(lighting.enclosureInsideMaterial, lighting.enclosure.material);
 
-        ParticleEmitter weather = Make<ParticleEmitter>("Snowfall");
+        ParticleEmitter weather = Scenes.Make<ParticleEmitter>("Snowfall");
         weather.tag = "Weather";
         weather.emit = false;
-        WeatherController shelter = Make<WeatherController>("Shelter");
+        WeatherController shelter = Scenes.Make<WeatherController>("Shelter");
         Engine.Frame(Dt);
         Assert.False(whole);
         Assert.True(weather.emit);
@@ -78,12 +73,12 @@ public class EnvironmentTests : HostTest
         theme.indoorMaterials = new Material[] { new Material(), new Material() };
         theme.outdoorMaterials = new Material[] { new Material(), new Material() };
         UnityEngine.Object.Instantiate(themeTemplate);
-        Renderer indoor = Make<Renderer>("Wall");
+        Renderer indoor = Scenes.Make<Renderer>("Wall");
         indoor.gameObject.layer = 12;
         ((ThemedObject)indoor.gameObject.AddComponent(typeof(ThemedObject))).materialIndex = 1;
-        Renderer outdoor = Make<Renderer>("Tree");
+        Renderer outdoor = Scenes.Make<Renderer>("Tree");
         outdoor.gameObject.AddComponent(typeof(ThemedObject));
-        LavaBubble lava = Make<LavaBubble>("Lava");
+        LavaBubble lava = Scenes.Make<LavaBubble>("Lava");
         Director.playerController.transform.position = new Vector3(3f, 5f, -2f);
         Engine.Frame(Dt);
         Assert.Same(theme.indoorMaterials[1], indoor.material);
@@ -105,7 +100,7 @@ public class EnvironmentTests : HostTest
     public void AudioPausesWhileTimeStandsStillAndAnimationDebuggerLogsItsClip()
     {
         Load("Level1");
-        AudioSource music = Make<AudioSource>("Radio");
+        AudioSource music = Scenes.Make<AudioSource>("Radio");
         music.gameObject.AddComponent(typeof(AudioPauser));
         music.Play();
         Engine.Frame(0f);
@@ -113,7 +108,7 @@ public class EnvironmentTests : HostTest
         Engine.Frame(Dt);
         Assert.True(music.isPlaying);
 
-        Animation animation = Make<Animation>("Flag");
+        Animation animation = Scenes.Make<Animation>("Flag");
         animation.clip = new AnimationClip { name = "Wave" };
         animation.gameObject.AddComponent(typeof(AnimationDebugger));
         Engine.Frame(Dt);

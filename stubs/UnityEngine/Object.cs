@@ -60,9 +60,10 @@ namespace UnityEngine
         public static Object FindObjectOfType(Type type)
         {
             foreach (GameObject go in Engine.objects)
-                if (go.activeInHierarchy && !go.destroyed)
-                    foreach (Component c in go.components)
-                        if (type.IsInstanceOfType(c)) return c;
+            {
+                Component c = go.activeInHierarchy && !go.destroyed ? go.GetComponent(type) : null;
+                if (c) return c;
+            }
             return null;
         }
     }
