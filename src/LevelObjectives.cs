@@ -87,8 +87,7 @@ public class LevelObjectives : MonoBehaviour {
 			// Submit level-specific achievements/stats
 			if (this.rings == 0 && this.goalReached)
 			{
-				// watcher is used here without a null check, unlike the shop credit call below.
-				watcher.NoRingsCollected();
+				if (watcher != null) watcher.NoRingsCollected();
 				// Per-level stats exist only for the first eight levels and are named from one, so
 				// level 0 reports as Level1.
 				if (levelNumber < 8) Stats.Submit("Level" + (levelNumber+1).ToString() + "NoRings", 1);
@@ -96,13 +95,13 @@ public class LevelObjectives : MonoBehaviour {
 			
 			if (!this.hasBeenPopped && this.goalReached)
 			{
-				watcher.NeverPopped();
+				if (watcher != null) watcher.NeverPopped();
 				if (levelNumber < 8) Stats.Submit("Level" + (levelNumber+1).ToString() + "DontPop", 1);
 			}
 			
 			if (!this.hasBeenDeflated && this.goalReached)
 			{
-				watcher.NeverDeflated();
+				if (watcher != null) watcher.NeverDeflated();
 				if (levelNumber < 8) Stats.Submit("Level" + (levelNumber+1).ToString() + "DontDeflate", 1);
 			}
 
@@ -150,7 +149,7 @@ public class LevelObjectives : MonoBehaviour {
 					// type starting at 6 plus the rank value.
 					Message message = new Message(6 + (int)otherRank, "You earned the " + otherRank + " cup for this level!");
 					messages.Add(message);
-					watcher.CupAwarded(otherRank);
+					if (watcher != null) watcher.CupAwarded(otherRank);
 				}
 				// Checked after the loop because the loop reads the old stored cup as its start;
 				// updating first would skip the newly earned cups.
@@ -175,7 +174,7 @@ public class LevelObjectives : MonoBehaviour {
 						Message message = new Message(0, "AWESOME!!! You unlocked " + game.levels[bonusLevelUnlocked].levelName + ".");
 						messages.Add(message);
 						profile.levelStatus[bonusLevelUnlocked].unlocked = true;
-						watcher.BonusLevelUnlocked();
+						if (watcher != null) watcher.BonusLevelUnlocked();
 						Stats.Submit("Level" + (bonusLevelUnlocked+1).ToString() + "Unlocked", 1);	// Submit level unlock achievement
 					}
 				}

@@ -289,7 +289,7 @@ using UnityEngine;
 			/**
 			 * Cup Scores Area
 			 **/
-			if (showCupScores)
+			if (showCupScores && game)
 			{
 				
 				// Borders

@@ -36,6 +36,18 @@ public class ScoringTests : HostTest
     }
 
     [Fact]
+    public void ALevelIsScoredWithNoAchievementWatcherInTheScene()
+    {
+        Profile profile = PlayLevel(0);
+        Object.Destroy(Director.achievementWatcher.gameObject);
+        Engine.Frame(Dt);
+        Assert.Contains("9 You earned the Silver cup for this level!", Finish(2000, 0, true));
+        Assert.Equal(CupRank.Silver, profile.levelStatus[0].cupRank);
+        profile.levelStatus[1].highRings = 12;
+        Assert.Contains("0 AWESOME!!! You unlocked Bonus 1.", Finish(0, 10, true));
+    }
+
+    [Fact]
     public void TheNextLevelUnlocksOnlyOnTheGoalAndAReplayRepeatsNoMessage()
     {
         Profile profile = PlayLevel(0);
