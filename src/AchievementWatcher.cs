@@ -12,7 +12,7 @@ public class AchievementWatcher : MonoBehaviour
 
     private Game game;
     private Profile profile;
-    private PlayerController playerStatus;
+    private PlayerController playerController;
     private LevelStatus levelStatus;
 
     /// <summary>
@@ -42,7 +42,7 @@ public class AchievementWatcher : MonoBehaviour
     {
         game = Director.game;
         profile = Director.profile;
-        playerStatus = Director.playerController;
+        playerController = Director.playerController;
         levelStatus = Director.levelStatus;
 
         balloonsPoppedAchievements = new ArrayList();
@@ -198,7 +198,7 @@ public class AchievementWatcher : MonoBehaviour
             // Compares the player's ring count for this level against the level's total, not the
             // lifetime count.
             if ((allRingsAchievement >= 0) && !profile.hasAchievement[allRingsAchievement] &&
-                playerStatus.rings >= game.levels[levelStatus.levelNum].totalRings)
+                playerController.rings >= game.levels[levelStatus.levelNum].totalRings)
             {
                 AwardAchievement(allRingsAchievement);
             }

@@ -360,20 +360,20 @@ public class BalloonController : MonoBehaviour
 
     public bool DecreaseAirSupply(float amount)
     {
-        bool outOfAir = true;
+        bool hasAirLeft = true;
         // Returns false and deflates when air would go below zero.
         airSupply -= amount;
         if (airSupply < 0f)
         {
             airSupply = 0f;
-            outOfAir = false;
+            hasAirLeft = false;
             SetDeflated();
         }
         else
         {
             CalculateNewSize();
         }
-        return outOfAir;
+        return hasAirLeft;
     }
 
     private void CalculateNewSize()

@@ -8,10 +8,10 @@ public class FallingIcicleSpawn : OneShotSpawn {
 	protected override void OnSpawn () {
 
 		if (currentObject) {
-			FallingIcicleAI iciceScript = (FallingIcicleAI) currentObject.GetComponent(typeof(FallingIcicleAI));
+			FallingIcicleAI icicleScript = (FallingIcicleAI) currentObject.GetComponent(typeof(FallingIcicleAI));
 
 			// Each spawned icicle gets this spawner's trigger distance instead of its own default.
-			iciceScript.attackDistance = attackDistance;
+			icicleScript.attackDistance = attackDistance;
 		}
 	}
 }
