@@ -207,7 +207,7 @@ public class AchievementWatcher : MonoBehaviour
             {
                 // Non-short-circuit | joins the type matches; | binds tighter than &&, so the
                 // not-owned and count tests apply to every colour.
-                if ((((int)ringType == 0) && (game.achievements[achievementIndex].type == AchievementType.CollectGreenRings)) |
+                if (((ringType == RingType.Green) && (game.achievements[achievementIndex].type == AchievementType.CollectGreenRings)) |
                     ((ringType == RingType.Blue) && (game.achievements[achievementIndex].type == AchievementType.CollectBlueRings)) |
                     ((ringType == RingType.Gold) && (game.achievements[achievementIndex].type == AchievementType.CollectGoldRings)) |
                     ((ringType == RingType.Purple) && (game.achievements[achievementIndex].type == AchievementType.CollectPurpleRings)) &&

@@ -39,7 +39,7 @@ public class BalloonController : MonoBehaviour
     /// initialAirSupply over that same span.
     /// </summary>
     private const float deflatedPenalty = 3f;
-    private const float invDeflatedPenalty = 1f / 3f;
+    private const float invDeflatedPenalty = 1f / deflatedPenalty;
 
     protected float ringTimer;
 

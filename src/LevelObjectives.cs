@@ -143,7 +143,7 @@ public class LevelObjectives : MonoBehaviour {
 				// Walks every rank above the stored best up to this run's rank, so a jump from
 				// None to Silver yields a message for Blue, Bronze and Silver, and on a bonus
 				// level three credits. If rank is not higher, the loop body never runs.
-				for (CupRank otherRank = (CupRank)((int)(profile.levelStatus[levelNumber].cupRank + 1)); otherRank <= rank; otherRank = (CupRank)((int)otherRank + 1)) {
+				for (CupRank otherRank = profile.levelStatus[levelNumber].cupRank + 1; otherRank <= rank; otherRank++) {
 					if (levelNumber >= 8) earnedShopCredit += 1; // Each newly earned cup on a bonus level awards one shop credit
 					// The message id shifts with the rank, so each cup tier gets its own message
 					// type starting at 6 plus the rank value.

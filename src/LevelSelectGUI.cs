@@ -122,7 +122,7 @@ using UnityEngine;
 				GUI.Label(new Rect(-360, -240, 185, 40), campaignScore.ToString("#,##0"), "scoreRight");
 				
 				// Cups
-				for (CupRank i = CupRank.Blue; (int)i <= 5; i++)
+				for (CupRank i = CupRank.Blue; i <= CupRank.Platinum; i++)
 				{
 					int cups = profile.GetCupCount(i);
 					GUIContent cup = new GUIContent(cups.ToString(), game.cupIcons[(int)i]);
@@ -131,7 +131,7 @@ using UnityEngine;
 				}
 				
 				// Rings Collected
-				for (RingType i = RingType.Green; (int)i <= 3; i++)
+				for (RingType i = RingType.Green; i <= RingType.Purple; i++)
 				{
 					int rings = profile.ringsCollected[(int)i];
 					GUIContent ringScore = new GUIContent(rings.ToString("#,##0"), game.ringIcons[(int)i]);

@@ -14,7 +14,7 @@ public class LoadingStatusGUI : MonoBehaviour
 	const float _totalBytes = 20661774f;
 	void OnGUI()
 	{
-		float scale = (float) Screen.height / 1000.0f;
+		float scale = Screen.height / 1000.0f;
 		
 		GUI.matrix = Matrix4x4.TRS( new Vector3( Screen.width / 2f, Screen.height / 2f, 0 ), Quaternion.identity, new Vector3( scale, scale, 1 ) );
 		

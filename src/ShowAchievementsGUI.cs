@@ -48,7 +48,7 @@ public class ShowAchievementsGUI : MonoBehaviour
 
 		// Layout uses a virtual space 1000 units tall, centred on the screen; a 1080-pixel-tall
 		// screen gives scale 1.08.
-		float scale = (float) Screen.height / 1000.0f;
+		float scale = Screen.height / 1000.0f;
 
 		GUI.matrix = Matrix4x4.TRS( new Vector3( Screen.width / 2f, Screen.height / 2f, 0 ), Quaternion.identity, new Vector3( scale, scale, 1 ) );
 

@@ -97,7 +97,7 @@ public class SnowmanAI : MonoBehaviour
         if (squareRoot >= 0)
         {
             // Takes the lower of the two launch angles, converted from radians to degrees.
-            theta = Mathf.Atan((sqrVelocity - squareRoot) / (gravity * distance)) / 3.1415927f * 180.0f;
+            theta = Mathf.Atan((sqrVelocity - squareRoot) / (gravity * distance)) / Mathf.PI * 180.0f;
         }
 
         Vector3 sensor = new Vector3(difference.x, 0.0f, difference.z);
