@@ -40,10 +40,8 @@ public class LavaBubble : MonoBehaviour {
 				isBubbling = false;
 			}
 			
-			float smoothedProgress = progress;
-			
-			transform.localScale = new Vector3(smoothedProgress*0.1f, smoothedProgress*100, smoothedProgress*0.1f);
-			transform.position = new Vector3(originalPos.x, originalPos.y-smoothedProgress*smoothedProgress, originalPos.z);
+			transform.localScale = new Vector3(progress*0.1f, progress*100, progress*0.1f);
+			transform.position = new Vector3(originalPos.x, originalPos.y-progress*progress, originalPos.z);
 		}
 	}
 }

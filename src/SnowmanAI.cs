@@ -83,10 +83,9 @@ public class SnowmanAI : MonoBehaviour
         
         GameObject snowball = (GameObject)Instantiate(projectilePrefab, transform.position + offset, transform.rotation);
         Vector3 difference = playerController.transform.position - transform.position - offset;
-        float velocity = throwVelocity;
         float distance = new Vector3(difference.x, 0.0f, difference.z).magnitude;
         float height = difference.y;
-        float sqrVelocity = velocity * velocity;
+        float sqrVelocity = throwVelocity * throwVelocity;
         float gravity = 9.81f;
         float theta = 45.0f;
         // Discriminant of the fixed-speed ballistic aim formula; when the target is out of reach
@@ -118,7 +117,7 @@ public class SnowmanAI : MonoBehaviour
         
         Quaternion launchAngle = Quaternion.Euler(theta, yaw, 0.0f);
         Matrix4x4 launchMatrix = Matrix4x4.TRS(Vector3.zero, launchAngle, Vector3.one);
-        Vector3 moveAngle = new Vector3(0.0f, 0.0f, -velocity);
+        Vector3 moveAngle = new Vector3(0.0f, 0.0f, -throwVelocity);
         moveAngle = launchMatrix.MultiplyPoint3x4(moveAngle);
         // Adding the player's current velocity makes the snowball drift with a moving target.
         moveAngle += playerController.rigidbody.velocity;
